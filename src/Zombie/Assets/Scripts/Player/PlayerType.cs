@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerType : MonoBehaviour
+{
+    public PlayerData MyPlayerType;
+}
