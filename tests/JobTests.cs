@@ -107,6 +107,7 @@ public class JobTests
         Run($"frames 1 {FireUp}");
         Assert.False(Bool("Player1", "_playerWalkingForwards"));
         Assert.True(Bool("Player1", "_playerFiring"));
+        Assert.False(Bool("Player3", "_playerFiring"));
     }
 
     [Fact]
@@ -141,7 +142,7 @@ public class JobTests
         Play();
         Run("frames 30 Mouse0=800,301");
         Assert.Equal(0.3f, Find("Player2Body").transform.localScale.y);
-        Assert.DoesNotContain(Bullets(), b => b.transform.position.x < 3);
+        Assert.Equal(2, Bullets().Length); // Player1's hit Player2: only Player2's fly on
         Run("frames 60");
         Assert.Equal(1, Find("Player2Body").transform.localScale.y);
     }
