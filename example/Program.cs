@@ -72,8 +72,9 @@ public static class Game
                 var point = parts[1].Split(',');
                 Input.mousePosition = new Vector3(Number(point[0]), Number(point[1]), 0);
                 Input.held.Add(parts[0]);
+                Input.pressed.Add(parts[0]);
             }
-            if (parts.Length == 1 || parts[0].StartsWith("Mouse")) Input.pressed.Add(parts[0]);
+            else if (parts.Length == 1) Input.pressed.Add(parts[0]);
             else Input.axes[parts[0]] = Number(parts[1]);
         }
         for (int i = 0; i < count && !quit; i++) Engine.Step();

@@ -197,7 +197,7 @@ namespace UnityEngine
         }
 
         static List<Behaviour> Behaviours(bool started) =>
-            objects.ToList().SelectMany(o => o.components.OfType<Behaviour>()).Where(b => b.enabled && b.started == started).ToList();
+            objects.SelectMany(o => o.components.OfType<Behaviour>()).Where(b => b.enabled && b.started == started).ToList();
 
         // engine messages are found by name, private ones too
         internal static void Send(Behaviour b, string message, params object[] args)
@@ -211,7 +211,7 @@ namespace UnityEngine
 
         internal static void StartRoutine(Behaviour owner, IEnumerator steps)
         {
-            var routine = new Routine { owner = owner, steps = steps, frame = frame };
+            var routine = new Routine { owner = owner, steps = steps };
             if (Advance(routine)) routines.Add(routine);
         }
 

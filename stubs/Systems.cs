@@ -140,8 +140,8 @@ namespace UnityEngine
             {
                 var toCenter = collider.transform.position - ray.origin;
                 float along = Vector3.Dot(toCenter, ray.direction), r2 = collider.radius * collider.radius;
-                float aside2 = Vector3.Dot(toCenter, toCenter) - along * along;
-                if (Vector3.Dot(toCenter, toCenter) < r2 || along < 0 || aside2 > r2) continue;
+                float squared = Vector3.Dot(toCenter, toCenter), aside2 = squared - along * along;
+                if (squared < r2 || along < 0 || aside2 > r2) continue;
                 float distance = along - MathF.Sqrt(r2 - aside2);
                 if (distance <= hit.distance) hit = new RaycastHit { collider = collider, distance = distance };
             }

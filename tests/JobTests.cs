@@ -27,7 +27,7 @@ public class JobTests
     static float Yaw(string name) => Find(name).transform.eulerAngles.y;
     static float Slider(string name) => Find(name).GetComponent<Slider>().value;
     static bool Bool(string name, string parameter) => Find(name).GetComponent<Animator>().GetBool(parameter);
-    static GameObject[] Bullets() => Engine.Objects.Where(o => o.name == "Bullet(Clone)").ToArray();
+    internal static GameObject[] Bullets() => Engine.Objects.Where(o => o.name == "Bullet(Clone)").ToArray();
     static GameObject Enemy() => Find("malyBozo(Clone)");
 
     [Fact]
@@ -234,7 +234,7 @@ public class RuleTests
 {
     public RuleTests() => Game.Start();
 
-    static GameObject[] Bullets() => Engine.Objects.Where(o => o.name == "Bullet(Clone)").ToArray();
+    static GameObject[] Bullets() => JobTests.Bullets();
 
     [Fact]
     public void EachLineFiresOnlyItsWay()
