@@ -10,7 +10,7 @@ public class PlayerControl : MonoBehaviour
 
     private void Update()
     {
-        (float _hori, float _vert, float _Rhori, float _Rvert, bool _7, bool _8, bool _9, Vector3 _mousePos) = GameObject.Find("Team").GetComponent<TeamMovement>().GatherPlayerInputs();
+        (float _hori, float _vert, float _Rhori, float _Rvert, bool _rotateRight, bool _rotateLeft, bool _enterExitTrench, Vector3 _mousePos) = GameObject.Find("Team").GetComponent<TeamMovement>().GatherPlayerInputs();
         List<string> _stateCheck = RegisterPlayerState(_hori, _vert, _Rhori, _Rvert, _mousePos);
         WatchWhereYoureGoing(_stateCheck, _hori, _vert);
     }

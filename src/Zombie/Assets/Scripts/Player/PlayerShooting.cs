@@ -21,7 +21,7 @@ public class PlayerShooting : MonoBehaviour
     void Update()
     {
         
-        (float _hori, float _vert, float _Rhori, float _Rvert, bool _7, bool _8, bool _9, Vector3 _mousePos) = GameObject.Find("Team").GetComponent<TeamMovement>().GatherPlayerInputs();
+        (float _hori, float _vert, float _Rhori, float _Rvert, bool _rotateRight, bool _rotateLeft, bool _enterExitTrench, Vector3 _mousePos) = GameObject.Find("Team").GetComponent<TeamMovement>().GatherPlayerInputs();
         List<string> _stateCheck = GetComponent<PlayerControl>().RegisterPlayerState(_hori, _vert, _Rhori, _Rvert, _mousePos);
 
         if (GetComponent<PlayerControl>().CheckIfYouCanShoot(_stateCheck, _Rhori, _Rvert) && _stateCheck.Contains("Shooting"))

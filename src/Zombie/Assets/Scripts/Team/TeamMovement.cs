@@ -20,13 +20,13 @@ public class TeamMovement : MonoBehaviour
 
     void Start()
     {
-        (float _hori, float _vert, float _Rhori, float _Rvert, bool b3, bool b4, bool _7, Vector3 _mousePos) = GatherPlayerInputs();
+        (float _hori, float _vert, float _Rhori, float _Rvert, bool _rotateRight, bool _rotateLeft, bool _enterExitTrench, Vector3 _mousePos) = GatherPlayerInputs();
         
     }
 
     void Update()
     {        
-        (float _hori, float _vert, float _Rhori, float _Rvert, bool b3, bool b4, bool b5, Vector3 _mousePos) = GatherPlayerInputs();
+        (float _hori, float _vert, float _Rhori, float _Rvert, bool _rotateRight, bool _rotateLeft, bool _enterExitTrench, Vector3 _mousePos) = GatherPlayerInputs();
 
         if (!_inTrench)
         {
@@ -36,15 +36,15 @@ public class TeamMovement : MonoBehaviour
         {
             teamRigid.velocity = Vector3.zero;
         }
-        if(b3)
+        if(_rotateRight)
         {
             StartCoroutine(rotateObject(.5f, true));
         }
-        else if (b4)
+        else if (_rotateLeft)
         {
             StartCoroutine(rotateObject(.5f, false));
         }
-        if(b5 && !_cameraZooming)
+        if(_enterExitTrench && !_cameraZooming)
         {
             EnterExitTrench();
             StartCoroutine(ZoomOutCamera(14, 20, .5f));
@@ -69,12 +69,12 @@ public class TeamMovement : MonoBehaviour
         var _horizontal = Input.GetAxisRaw("Horizontal");
         var _vertical = Input.GetAxisRaw("Vertical");
 
-        bool b3 = Input.GetButtonDown("RotateRight");
-        bool b4 = Input.GetButtonDown("RotateLeft");
-        bool b5 = Input.GetButtonDown("InTrench");
+        bool _rotateRight = Input.GetButtonDown("RotateRight");
+        bool _rotateLeft = Input.GetButtonDown("RotateLeft");
+        bool _enterExitTrench = Input.GetButtonDown("InTrench");
 
 
-        return (_horizontal, _vertical, _Rhorizontal, _Rvertical, b3, b4, b5, mousePos);
+        return (_horizontal, _vertical, _Rhorizontal, _Rvertical, _rotateRight, _rotateLeft, _enterExitTrench, mousePos);
     }
 
     public void MoveTeam(float _horizontal, float _vertical) // camera view ruszac z teamem
