@@ -11,13 +11,13 @@ public class Interaction : MonoBehaviour
         Vector3 spawnPawn = new Vector3(transform.position.x, transform.position.y - 2, transform.position.z - 2);//pozycja pionka
         if (_staticEnemy == false)
         {
-            GameObject newenemy = Instantiate(enemy, spawnPawn, Quaternion.identity) as GameObject;
+            Instantiate(enemy, spawnPawn, Quaternion.identity);
             
         }
         else if (_staticEnemy == true)
         {
 
-            GameObject ghost = Instantiate(enemy, spawnPawn, Quaternion.identity) as GameObject;
+            GameObject ghost = Instantiate(enemy, spawnPawn, Quaternion.identity);
             ghost.GetComponentInChildren<ZombieWalk>().enabled = false;
             ghost.GetComponentInChildren<Animator>().enabled = false;
           

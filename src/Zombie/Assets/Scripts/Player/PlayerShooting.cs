@@ -44,7 +44,7 @@ public class PlayerShooting : MonoBehaviour
             AutoAim(_rHorizontal, _rVertical);
             Vector3 direction = transform.forward;
             Vector3 spawnbullet = new Vector3(transform.position.x + 2 * direction.x , 1.2f, transform.position.z + 2 * direction.z);//pozycja pionka
-            GameObject bullet = Instantiate(BulletPrefab, spawnbullet, Quaternion.identity) as GameObject; //tu BulletPrefab
+            GameObject bullet = Instantiate(BulletPrefab, spawnbullet, Quaternion.identity); //tu BulletPrefab
             bullet.GetComponent<BulletBehaviour>()._BulletSpeed = _bulletSpeed;
             bullet.GetComponent<BulletBehaviour>()._BulletDirection = direction;
             bullet.GetComponent<BulletBehaviour>()._bulletStrength = _bulletStrength;
@@ -57,7 +57,6 @@ public class PlayerShooting : MonoBehaviour
     {
         Vector3 _autoAimDirection = new Vector3(_rHorizontal, 0, _rVertical);
         Vector3 pos = new Vector3(transform.position.x, 0.2f, transform.position.z);
-        Ray ray = new Ray(pos, transform.forward);
         Debug.DrawRay(pos, transform.forward * 20);
         List<Vector3> aimList = new List<Vector3>();
         for (int i = 0; i < 6; i++)
@@ -96,7 +95,6 @@ public class PlayerShooting : MonoBehaviour
             {
                 Debug.DrawRay(pos, newDirectiona * 20, Color.red);
                 _autoAimDirection = newDirectiona.normalized;
-                Transform cam = Camera.main.transform;
                 float targetRot = Mathf.Atan2(_autoAimDirection.x, _autoAimDirection.z) * Mathf.Rad2Deg;
                 transform.rotation = Quaternion.Euler(0f, targetRot, 0f);
                 break;
@@ -105,7 +103,6 @@ public class PlayerShooting : MonoBehaviour
             {
                 Debug.DrawRay(pos, newDirectionminus * 20, Color.red);
                 _autoAimDirection = newDirectionminus.normalized;
-                Transform cam = Camera.main.transform;
                 float targetRot = Mathf.Atan2(_autoAimDirection.x, _autoAimDirection.z) * Mathf.Rad2Deg;
                 transform.rotation = Quaternion.Euler(0f, targetRot, 0f);
                 break;

@@ -20,8 +20,7 @@ public class TeamMovement : MonoBehaviour
 
     void Start()
     {
-        (float _hori, float _vert, float _Rhori, float _Rvert, bool _rotateRight, bool _rotateLeft, bool _enterExitTrench, Vector3 _mousePos) = GatherPlayerInputs();
-        
+        GatherPlayerInputs();
     }
 
     void Update()
