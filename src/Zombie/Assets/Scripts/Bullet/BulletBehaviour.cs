@@ -20,7 +20,7 @@ public class BulletBehaviour : MonoBehaviour
     IEnumerator BulletLifeSpan(float _lifeSpan)
     {
             int _timer = 0;
-            while (_timer < 5)
+            while (_timer < _lifeSpan)
             {
                 yield return new WaitForSeconds(1);
                 _timer += 1;
