@@ -62,47 +62,47 @@ public class PlayerShooting : MonoBehaviour
         for (int i = 0; i < 6; i++)
         {
             RaycastHit hit;
-            Vector3 newDirectiona, newDirectionminus;
+            Vector3 newDirectionPlus, newDirectionMinus;
             Ray rayPlus, rayMinus;
             if (transform.forward.x > 0 && transform.forward.z > 0 || (transform.forward.x < 0 && transform.forward.z < 0))
             {
                 
-                newDirectiona = new Vector3(transform.forward.x + _autoAimStrength*i, 0, transform.forward.z - _autoAimStrength*i);
-                rayPlus = new Ray(pos, newDirectiona);
+                newDirectionPlus = new Vector3(transform.forward.x + _autoAimStrength*i, 0, transform.forward.z - _autoAimStrength*i);
+                rayPlus = new Ray(pos, newDirectionPlus);
 
-                newDirectionminus = new Vector3(transform.forward.x - _autoAimStrength*i, 0, transform.forward.z + _autoAimStrength*i);
-                rayMinus = new Ray(pos, newDirectionminus);
+                newDirectionMinus = new Vector3(transform.forward.x - _autoAimStrength*i, 0, transform.forward.z + _autoAimStrength*i);
+                rayMinus = new Ray(pos, newDirectionMinus);
 
-                aimList.Add(newDirectionminus.normalized);
-                aimList.Add(newDirectiona.normalized);
+                aimList.Add(newDirectionMinus.normalized);
+                aimList.Add(newDirectionPlus.normalized);
             }
             else
             {
                 
-                newDirectiona = new Vector3(transform.forward.x + _autoAimStrength*i, 0, transform.forward.z + _autoAimStrength *i);
-                rayPlus = new Ray(pos, newDirectiona);
+                newDirectionPlus = new Vector3(transform.forward.x + _autoAimStrength*i, 0, transform.forward.z + _autoAimStrength *i);
+                rayPlus = new Ray(pos, newDirectionPlus);
 
-                newDirectionminus = new Vector3(transform.forward.x - _autoAimStrength*i, 0, transform.forward.z - _autoAimStrength*i);
-                rayMinus = new Ray(pos, newDirectionminus);
+                newDirectionMinus = new Vector3(transform.forward.x - _autoAimStrength*i, 0, transform.forward.z - _autoAimStrength*i);
+                rayMinus = new Ray(pos, newDirectionMinus);
 
-                aimList.Add(newDirectionminus.normalized);
-                aimList.Add(newDirectiona.normalized);
+                aimList.Add(newDirectionMinus.normalized);
+                aimList.Add(newDirectionPlus.normalized);
                 
             }
 
 
             if (Physics.Raycast(rayPlus, out hit, 20f, 1 << 9))
             {
-                Debug.DrawRay(pos, newDirectiona * 20, Color.red);
-                _autoAimDirection = newDirectiona.normalized;
+                Debug.DrawRay(pos, newDirectionPlus * 20, Color.red);
+                _autoAimDirection = newDirectionPlus.normalized;
                 float targetRot = Mathf.Atan2(_autoAimDirection.x, _autoAimDirection.z) * Mathf.Rad2Deg;
                 transform.rotation = Quaternion.Euler(0f, targetRot, 0f);
                 break;
             }
             else if(Physics.Raycast(rayMinus, out hit, 20f, 1 << 9))
             {
-                Debug.DrawRay(pos, newDirectionminus * 20, Color.red);
-                _autoAimDirection = newDirectionminus.normalized;
+                Debug.DrawRay(pos, newDirectionMinus * 20, Color.red);
+                _autoAimDirection = newDirectionMinus.normalized;
                 float targetRot = Mathf.Atan2(_autoAimDirection.x, _autoAimDirection.z) * Mathf.Rad2Deg;
                 transform.rotation = Quaternion.Euler(0f, targetRot, 0f);
                 break;
